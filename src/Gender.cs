@@ -1,0 +1,4 @@
+public enum Gender
+{
+	UNKNOW, MALE, FEMALE
+};

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UILogicBase : MonoBehaviour
+{
+    public delegate void OnClickCallBack();
+}
