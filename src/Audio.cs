@@ -39,6 +39,7 @@ public class Audio : MonoBehaviour {
 	}
 
 	void Update () {
+		if (isLaserOn && !isLaserLoopOn && !laserShot.isPlaying) { laserLoop.Play(); isLaserLoopOn = true; }
 	}
 
 	public static void startLaser() {

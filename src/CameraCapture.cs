@@ -10,6 +10,7 @@ public class CameraCapture : MonoBehaviour
 	{
 		cam = GetComponent<Camera>();
 		texture = new Texture2D(cam.targetTexture.width, cam.targetTexture.height);
+		StartCoroutine(RetrieveTexture());
 	}
 
 	IEnumerator RetrieveTexture()

@@ -1,5 +1,27 @@
 using System.Collections.Generic;
 
+public class LevelData
+{
+    public string path;
+    public int awardNum;                                // 奖励数量上限
+    public List<int> weaponList = new List<int>();      // 本关开放的武器id
+    public List<int> bulletList = new List<int>();      // 本关开放的子弹id
+
+    // chapter: 地图章节, 也是本关开放的武器和子弹种类数
+    public LevelData(string path, int chapter, int awardNum)
+    {
+        this.path = path;
+        this.awardNum = awardNum;
+        for (int i = 1; i <= chapter; i++)
+        {
+            if (InfoWeapon.allWeapons.ContainsKey(i))
+                weaponList.Add(i);
+            if (InfoBullet.allBullets.ContainsKey(i))
+                bulletList.Add(i);
+        }
+    }
+}
+
 public class InfoLevel
 {
     public static Dictionary<int, LevelData> allLevels = new Dictionary<int, LevelData>

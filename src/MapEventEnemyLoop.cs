@@ -47,7 +47,7 @@ public class MapEventEnemyLoop : MapEventEnemy
         }
 
         // An enemy named None gives nothing to count, so only the first wave spawns.
-        if (targetEnemyName == EnemyName.None)
+        if (targetEnemyName == EnemyName.none)
             return;
 
         if (loopTimeCurr > 0)

@@ -32,7 +32,7 @@ public class YiJieAgency : MonoBehaviour {
     }
     void onCreate()
     {
-
+        YiJieAndroidBridge.onCreate();
     }
     #region on may be invoke
 
@@ -58,15 +58,15 @@ public class YiJieAgency : MonoBehaviour {
     }
     public void login()
     {
-      
+        YiJieAndroidBridge.login();
     }
 
     public void logout() {
-
+        YiJieAndroidBridge.logout();
     }
 
     public void exit() {
-
+        YiJieAndroidBridge.exit();
     }
 
     public void OnPayResult(string msg) {
@@ -89,23 +89,23 @@ public class YiJieAgency : MonoBehaviour {
     }
 
     public void pay(int unitPrice, string unitName, int count, string callBackInfo, string callBackUrl) {
-
+        YiJieAndroidBridge.pay(unitPrice, unitName, count, callBackInfo, callBackUrl);
     }
 
     public void setRoleData(string roleId, string roleName, string roleLevel, string zoneId, string zoneName) {
-        
+        YiJieAndroidBridge.setRoleData(roleId, roleName, roleLevel, zoneId, zoneName);
     }
 
     public void setData(string key, string jsonStr) {
-        
+        YiJieAndroidBridge.setData(key, jsonStr);
     }
 
     public long getUserId() {
-        return (0);
+        return YiJieAndroidBridge.getUserId();
     }
 
     public string getChannelId() {
-        return (string.Empty);
+        return YiJieAndroidBridge.getChannelId();
     }
 
     public void setDataForLevelUp(int levelCount) {
