@@ -1,7 +1,6 @@
 // The scene and the prefabs the scripts load or reference, in their plainest form with blank art.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -217,7 +216,7 @@ static class Scene
             w.automatic = true;
             w.minSpeed = 1000;           // force on a unit mass: 20..24 units/s
             w.maxSpeed = 1200;
-            w.spread = 3;
+            w.spread = 1;
             w.damage = d.Key == 2 ? 5 : 1;   // the laser's is per second
             w.timeBetweenShots = d.Key == 4 ? 0.1f : 0.25f;
             w.bulletCount = d.Key == 3 ? 3 : d.Key >= 5 ? d.Key - 3 : 1;

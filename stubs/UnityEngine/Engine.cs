@@ -37,13 +37,13 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.now += deltaTime;
             Time.time = (float)Time.now;
-            Physics2D.Simulate(deltaTime);
             // Behaviours made during Start or Update are not in this list and run from the next frame.
             var comps = new List<Component>();
             foreach (GameObject go in World.objects)
                 if (!go.destroyed && !go.isPrefab) comps.AddRange(go.components);
             foreach (Component c in comps)
                 if (!c.started && World.Runs(c)) { c.started = true; World.Call(World.Msg(c).start, c); }
+            Physics2D.Simulate(deltaTime);
             foreach (Component c in comps)
                 if (c.started && World.Runs(c)) World.Call(World.Msg(c).update, c);
             World.Resume(false);
