@@ -247,7 +247,7 @@ static class Scene
             Enemy("Enemy-Boss-Romb", EnemyName.bossRomb, 10, 2, death) };
 
         GameObject cell = Obj("MapCell", null, 0, 0, null, "Metaballs");
-        Circle(cell, 0.75f);
+        Circle(cell, 0.55f);
         Sprite(cell.transform);
         Engine.Prefab(cell, "Prefabs/ToolAssets/MapCell");
 

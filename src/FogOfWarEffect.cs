@@ -13,7 +13,7 @@ public class FogOfWarEffect : MonoBehaviour
 
     private FOWMapData mapData;
     private bool[,] explored;
-    private Vector2 firstCell;      // centre of cell (0, 0)
+    private Vector2 firstCell;      // point of cell (0, 0), the square's corner
     private float cellSize;
 
     void Update()
@@ -26,7 +26,7 @@ public class FogOfWarEffect : MonoBehaviour
         {
             cellSize = mapSize / texSize;
             Vector3 center = Global.self.mapScript.transform.position;
-            firstCell = new Vector2(center.x - mapSize / 2 + cellSize / 2, center.y - mapSize / 2 + cellSize / 2);
+            firstCell = new Vector2(center.x - mapSize / 2, center.y - mapSize / 2);
             mapData = new FOWMapData(texSize, texSize);
             mapData.GenerateMapData(firstCell.x, firstCell.y, cellSize, cellSize, 0);
             explored = new bool[texSize, texSize];
