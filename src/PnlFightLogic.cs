@@ -27,7 +27,6 @@ public class PnlFightLogic : UILogicBase
         UIEventListener.Get(BtnAttackGo).onLongPress = OnAttack;
 
         UIEventListener.Get(BtnSpeedGo).onPointerDown = OnSpeedDown;
-        UIEventListener.Get(BtnSpeedGo).onLongPress = OnSpeedPress;
         UIEventListener.Get(BtnSpeedGo).onPointerUp = OnSpeedUp;
 
         PlayerDatas.self.AddDataListener(RefreshItemNum);
@@ -79,13 +78,6 @@ public class PnlFightLogic : UILogicBase
         _oldAcceleration = player.acceleration;
         _isSpeedUp = true;
         player.AddForce(speed);
-    }
-
-    void OnSpeedPress(GameObject go, PointerEventData eventData)
-    {
-        PlayerScript player = GetPlayer();
-        if (player != null && _isSpeedUp)
-            player.AddForce(speed);
     }
 
     void OnSpeedUp(GameObject go, PointerEventData eventData)

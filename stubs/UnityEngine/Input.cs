@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; set; }
         public static int touchCount => 0;
@@ -32,19 +31,14 @@ namespace UnityEngine
         public static bool GetButton(string button) => buttons.Contains(button);
         public static bool GetButtonDown(string button) => buttonsDown.Contains(button);
 
-        public static void SetKey(KeyCode key, bool down)
-        {
-            if (!down) keys.Remove(key);
-            else if (keys.Add(key)) keysDown.Add(key);
-        }
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        // The host presses no keys.
+        public static bool GetKeyDown(KeyCode key) => false;
 
-        internal static void EndFrame() { buttonsDown.Clear(); keysDown.Clear(); }
+        internal static void EndFrame() { buttonsDown.Clear(); }
 
         internal static void Reset()
         {
-            axes.Clear(); buttons.Clear(); buttonsDown.Clear(); keys.Clear(); keysDown.Clear();
+            axes.Clear(); buttons.Clear(); buttonsDown.Clear();
             mousePosition = Vector3.zero;
         }
     }

@@ -6,33 +6,26 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public int samples { get; private set; }
-        public int channels { get; private set; }
         public int frequency { get; private set; }
         AudioClip() { }
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         [NonSerialized] float playStart = -1f;
-        [NonSerialized] int shots;
-        public int oneShots => shots;
 
         public void Play() { playStart = clip != null ? Time.time : -1f; }
         public void Stop() { playStart = -1f; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { if (clip != null) shots++; }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
         public bool isPlaying => playStart >= 0f && clip != null && (loop || Time.time < playStart + clip.length);
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-    }
+    public class Renderer : Component { }
 
     public class SpriteRenderer : Renderer
     {
@@ -43,8 +36,6 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] int count;
-        public int emitted => count;
-        public void Emit(int count) { this.count += count; }
+        public void Emit(int count) { }
     }
 }

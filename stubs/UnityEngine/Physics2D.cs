@@ -13,11 +13,7 @@ namespace UnityEngine
             names[5] = "UI"; names[8] = "Player"; names[9] = "Enemies"; names[10] = "Metaballs";
             names[11] = "PlayerBullets"; names[12] = "EnemyBullets";
         }
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name) => name == null ? -1 : Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
     }
 
     public class Rigidbody2D : Component
@@ -68,7 +64,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public Rigidbody2D rigidbody;
         public ContactPoint2D[] contacts;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
@@ -79,9 +74,7 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Vector2 point;
-        public Vector2 normal;
         public float distance;
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
         public Transform transform
         {
             get
@@ -91,7 +84,6 @@ namespace UnityEngine
                 return rb != null ? rb.transform : collider.transform;
             }
         }
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
@@ -104,7 +96,6 @@ namespace UnityEngine
             if (ignoreCollision) { ignore[layer1] |= 1u << layer2; ignore[layer2] |= 1u << layer1; }
             else { ignore[layer1] &= ~(1u << layer2); ignore[layer2] &= ~(1u << layer1); }
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (ignore[layer1] & (1u << layer2)) != 0;
 
         struct Shape
         {
@@ -222,7 +213,7 @@ namespace UnityEngine
             Vector2 point = (co + n * ro + cs - n * rs) * 0.5f;
             return new Collision2D
             {
-                collider = other, otherCollider = self, rigidbody = other.attachedRigidbody,
+                collider = other, rigidbody = other.attachedRigidbody,
                 contacts = new[] { new ContactPoint2D { point = point, normal = n } }
             };
         }
@@ -256,17 +247,15 @@ namespace UnityEngine
             {
                 Vector2 m = origin - s.c;
                 float b = m.x * d.x + m.y * d.y, c = m.x * m.x + m.y * m.y - s.r * s.r, t;
-                Vector2 normal;
-                if (c <= 0f) { t = 0f; normal = -d; }  // starting inside counts as a hit at the origin, as in Unity
+                if (c <= 0f) t = 0f;  // starting inside counts as a hit at the origin, as in Unity
                 else
                 {
                     float disc = b * b - c;
                     if (b > 0f || disc < 0f) continue;
                     t = -b - (float)Math.Sqrt(disc);
-                    normal = (origin + d * t - s.c) / s.r;
                 }
                 if (t > distance) continue;
-                hits.Add(new RaycastHit2D { collider = s.col, point = origin + d * t, normal = normal, distance = t });
+                hits.Add(new RaycastHit2D { collider = s.col, point = origin + d * t, distance = t });
             }
             shapes.Clear();
             hits.Sort((x, y) => x.distance.CompareTo(y.distance));
