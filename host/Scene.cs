@@ -84,7 +84,7 @@ static class Scene
         e.deadParticles = death;
         e.weapon = weapon;
         e.initialMove = 50;      // 1 unit/s
-        e.wallPush = 100;        // no contact response here: the push alone turns it back
+        e.wallPush = 300;        // no contact response here: the push alone turns it back, knocked back or not
         return Engine.Prefab(go, "Prefabs/Enemy/" + name);
     }
 
