@@ -375,12 +375,13 @@ public class Global : MonoBehaviour {
         if (shakeIntCurr <= 0)
         {
             shakeIntCurr = shakeInterval;
-            shakeFolloff--;
-
-            shakeFolloff = Mathf.Max(shakeFolloff, 0);
 
             Vector2 shakeOffset = Random.insideUnitCircle * shakePower * shakeFolloff;
             cameras.transform.position += new Vector3(shakeOffset.x, shakeOffset.y, 0);
+
+            shakeFolloff--;
+
+            shakeFolloff = Mathf.Max(shakeFolloff, 0);
         }
     }
 

@@ -40,8 +40,8 @@ public class MapEventEnemyLoop : MapEventEnemy
             {
                 Debug.LogError(String.Format("{0} have not EnemyScript", enemyPrefab.name));
             }
-            
-            targetEnemyName = enemyScript.enemyName;
+            else
+                targetEnemyName = enemyScript.enemyName;
             Destroy(t.gameObject);
             Global.self.removeEnemyFromList(t);
         }

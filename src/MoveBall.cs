@@ -59,9 +59,10 @@ public class MoveBall : MonoBehaviour
                 if (collider == null)
                 {
                     Debug.LogError(string.Format("找不到 CircleCollider2D {0}",gameObject.name));
+                    RandomGenerateWayPointNum = 0;
                 }
 
-                float range = collider.radius * CirCleRangeScale;
+                float range = collider == null ? 0 : collider.radius * CirCleRangeScale;
 
                 for(int i = 0; i < RandomGenerateWayPointNum; ++i)
                 {

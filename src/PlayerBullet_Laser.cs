@@ -49,7 +49,7 @@ public class PlayerBullet_Laser : PlayerBullet
         collider = GetComponent<Collider2D>();
 
         timer -= Time.deltaTime;
-        if (timer < 0)
+        if (timer < 0 && live)
         {
             Remove();
         }

@@ -455,8 +455,10 @@ public class PlayerScript : MonoBehaviour
     Shooting(mp);
   }
 
+  Vector3 aimPosition;
   public void Shooting(Vector3 mousePosition)
   {
+    aimPosition = mousePosition;
     float colddown = GetComponent<PlayerWeapon>().Shoot(mousePosition);
     addKnockback(colddown);
   }
@@ -464,9 +466,9 @@ public class PlayerScript : MonoBehaviour
   void addKnockback(float power)
   {
  
-    var worldMousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-    var direction = (worldMousePosition - transform.position).normalized;
-    body.AddForce(-(Vector2)direction * power);
+    var worldMousePosition = Camera.main.ScreenToWorldPoint(aimPosition);
+    Vector2 direction = worldMousePosition - transform.position;
+    body.AddForce(-direction.normalized * power);
   }
 
   IEnumerator RemovingCoroutine()

@@ -69,7 +69,8 @@ public class PlayerWeapon : MonoBehaviour {
 			float projAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 			bulletTransform.rotation = Quaternion.AngleAxis(projAngle, Vector3.forward);
 			
-			float randomAngle = baseAngle + i * anglePerBullets[i] + (i * angleBetweenBullets + startAngle);
+			float randomAngle = baseAngle + anglePerBullets[i] / 2 + (i * angleBetweenBullets + startAngle);
+			baseAngle += anglePerBullets[i];
 			Vector2 shootDirection = Quaternion.AngleAxis(randomAngle, Vector3.forward) * direction;
 			
 			float speed = Random.Range(minSpeed, maxSpeed);
