@@ -196,7 +196,7 @@ public class Global : MonoBehaviour {
 
     public Explosion makeExplosion()
     {
-        Transform explosionObj = (Transform)Instantiate(explosion);
+        Transform explosionObj = Instantiate(explosion);
 
         return explosionObj.GetComponent<Explosion>();
     }
@@ -261,7 +261,7 @@ public class Global : MonoBehaviour {
 
         nextMap = map;  // 动态加载的资源需要再give一遍
 
-        currMap = (Transform)Instantiate(map.transform);
+        currMap = Instantiate(map.transform);
         // 修改map的名字为prefab路径
         currMap.name = map.transform.name;
         currMap.localScale = Vector3.one;
@@ -622,7 +622,7 @@ public class Global : MonoBehaviour {
     {
         if (playerInstance != null) return;	//已经存在
 
-        Transform newPlayer = (Transform)Instantiate(player);
+        Transform newPlayer = Instantiate(player);
         newPlayer.position = position;
         playerInstance = newPlayer;
     }

@@ -44,7 +44,7 @@ public class MapEventBoss : MapEvent
             }
             else
             {
-                Vector2 spawn = (Vector2)(spawnPoints[Random.Range(0, spawnPoints.Length)].position);
+                Vector2 spawn = spawnPoints[Random.Range(0, spawnPoints.Length)].position;
                 enemy = Global.self.CreateEnemy(enemyPrefab, spawn);
             }
         }

@@ -41,7 +41,7 @@ public class MapEventEnemy : MapEvent
             // Each enemy picks its point independently, so several enemies may share one point.
             for (int i = 0; i < count; i++)
             {
-                Vector2 spawn = (Vector2)(spawnPoints[Random.Range(0, spawnPoints.Length)].position);
+                Vector2 spawn = spawnPoints[Random.Range(0, spawnPoints.Length)].position;
                 Global.self.CreateEnemy(enemyPrefab, spawn);
             }
         }

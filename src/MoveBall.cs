@@ -66,9 +66,9 @@ public class MoveBall : MonoBehaviour
 
                 for(int i = 0; i < RandomGenerateWayPointNum; ++i)
                 {
-                    Vector2 rangePos = UnityEngine.Random.insideUnitCircle * range * transform.localScale.x;
+                    Vector2 rangePos = Random.insideUnitCircle * range * transform.localScale.x;
 
-                    GameObject newItemGO = (GameObject)GameObject.Instantiate(item);
+                    GameObject newItemGO = GameObject.Instantiate(item);
                     newItemGO.transform.SetParent(item.transform.parent, false);
                     newItemGO.transform.localPosition = rangePos;
                     newItemGO.transform.localRotation = Quaternion.identity;
@@ -214,7 +214,7 @@ public class MoveBall : MonoBehaviour
         float rotationTimer = 0;
 	    float rotationSpeed = 0;
 	    // Random starting direction, +1 or -1.
-	    float sign = (int)Mathf.Sign(Random.value - 0.5f);
+	    float sign = Mathf.Sign(Random.value - 0.5f);
 	    float randomTime = Random.Range(0, RotationRandomTime);
 
 	    while (true)

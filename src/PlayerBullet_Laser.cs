@@ -17,9 +17,9 @@ public class PlayerBullet_Laser : PlayerBullet
     public float hitScale = 1;
 
     [HideInInspector]
-    public UnityEngine.Vector2 originPoint;
+    public Vector2 originPoint;
     [HideInInspector]
-    public UnityEngine.Vector2 rayDirection;
+    public Vector2 rayDirection;
 
     float timer;
     [HideInInspector]

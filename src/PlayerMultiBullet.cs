@@ -15,7 +15,7 @@ public class PlayerMultiBullet : PlayerBullet
       collision.transform.GetComponent<EnemyScript>().DoDamage(damage);
       var hitClone = Instantiate(wallHit) as GameObject;
 
-      hitClone.transform.position = (Vector3)collision.contacts[0].point;
+      hitClone.transform.position = collision.contacts[0].point;
 
       Audio.playHit();
       Remove();
@@ -28,8 +28,8 @@ public class PlayerMultiBullet : PlayerBullet
         {
           var newBullet = Instantiate(extraBulletPrefab) as GameObject;
 
-          Vector3 normal = (Vector3)collision.contacts[0].normal;
-          Vector3 contactsPoint = (Vector3)collision.contacts[0].point;
+          Vector3 normal = collision.contacts[0].normal;
+          Vector3 contactsPoint = collision.contacts[0].point;
 
           CircleCollider2D bulletCollider = newBullet.GetComponent<CircleCollider2D>();
 
@@ -55,7 +55,7 @@ public class PlayerMultiBullet : PlayerBullet
     else if (collision.transform.tag != "Bullet")
     {
       var hitClone = Instantiate(wallHit) as GameObject;
-      hitClone.transform.position = (Vector3)collision.contacts[0].point;
+      hitClone.transform.position = collision.contacts[0].point;
       Audio.playHit();
       Remove();
     }

@@ -19,7 +19,7 @@ public class PlayerRocketBullet : PlayerBullet
     if (collision.transform.tag == "Enemy" || collision.transform.tag != "Bullet")
     {
       var hitClone = Instantiate(wallHit) as GameObject;
-      hitClone.transform.position = (Vector3)collision.contacts[0].point;
+      hitClone.transform.position = collision.contacts[0].point;
 
       Global.self.makeExplosion().rocketExplosion(transform.position, explosionDistance);
       Audio.playExplosion();

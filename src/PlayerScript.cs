@@ -252,11 +252,11 @@ public class PlayerScript : MonoBehaviour
 
       if (useHeart)
       {
-        PnlConfirmDialogLogicDead hp = UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlConfirmDialogDead) as PnlConfirmDialogLogicDead;
+        UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlConfirmDialogDead);
       }
       else
       {
-        PnlConfirmDialogLogicDeadPlayAd hp2 = UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlConfirmDialogLogicDeadPlayAd) as PnlConfirmDialogLogicDeadPlayAd;
+        UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlConfirmDialogLogicDeadPlayAd);
       }
     }
     else

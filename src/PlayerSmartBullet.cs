@@ -66,7 +66,7 @@ public class PlayerSmartBullet : PlayerBullet
     {
       collision.transform.GetComponent<EnemyScript>().DoDamage(damage);
       var hitClone = Instantiate(wallHit) as GameObject;
-      hitClone.transform.position = (Vector3)collision.contacts[0].point;
+      hitClone.transform.position = collision.contacts[0].point;
 
       Audio.playHit();
       Remove();
@@ -74,7 +74,7 @@ public class PlayerSmartBullet : PlayerBullet
     else if(collision.transform.tag != "Bullet")
     {
       var hitClone = Instantiate(wallHit) as GameObject;
-      hitClone.transform.position = (Vector3)collision.contacts[0].point;
+      hitClone.transform.position = collision.contacts[0].point;
       Audio.playHit();
       Remove();
     }

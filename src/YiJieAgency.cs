@@ -155,7 +155,7 @@ public class YiJieAgency : MonoBehaviour {
             }
         };
 
-        global::Global.self.onPassLevelCallBack = delegate(int levelCount) {
+        Global.self.onPassLevelCallBack = delegate(int levelCount) {
             self.setDataForLevelUp(levelCount);
             TalkingDataAgency.self.OnBegin(levelCount.ToString());
         };
