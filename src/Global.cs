@@ -235,18 +235,17 @@ public class Global : MonoBehaviour {
 
     public bool gotoNextMapByLevelCount()
     {
-        int key = curLevelCount;
-        if (key >= levelCountMax)
+        if (curLevelCount >= levelCountMax)
         {
             UIManager.self.DestoryUILogic(UILogicGlobalEnum.PnlFight);
             UIManager.self.CreateUILogic(UILogicGlobalEnum.PnlLevel);
             return GotoMenuMap();
         } else
         {
-            LevelData levelData = InfoLevel.allLevels[key];
+            LevelData levelData = InfoLevel.allLevels[curLevelCount];
             if (levelData == null)
             {
-                Debug.LogError($"InfoLevel 缺少 {key}, 检查InfoLevel");
+                Debug.LogError($"InfoLevel 缺少 {curLevelCount}, 检查InfoLevel");
             }
 
             string path = levelData.path;
@@ -806,8 +805,7 @@ public class Global : MonoBehaviour {
 
     public void OpenFogOfWarEffect(bool isMenu)
     {
-        Camera main = Camera.main;
-        GameObject go = main.gameObject;
+        GameObject go = Camera.main.gameObject;
         FogOfWarEffect fog = go.GetComponent<FogOfWarEffect>();
         if (fog != null)
         {
@@ -826,11 +824,10 @@ public class Global : MonoBehaviour {
         int kind = Random.Range(0, AwardKindNum);
         awardType = (AwardType)kind;
 
-        int lCountKey = curLevelCount;
-        LevelData levelData = InfoLevel.allLevels[lCountKey];
+        LevelData levelData = InfoLevel.allLevels[curLevelCount];
         if (levelData == null)
         {
-            Debug.LogError($"InfoLevel 缺少 {lCountKey}, 检查InfoLevel");
+            Debug.LogError($"InfoLevel 缺少 {curLevelCount}, 检查InfoLevel");
         }
 
         int cnt = levelData.awardNum;

@@ -78,11 +78,9 @@ public class PlayerDatas {
 			return;
 		}
 
-		long num2 = itemDatasList[index];
-
 		// When the count is already zero, nothing is saved, no listener runs and no analytics
 		// event is sent.
-		if (num2 == 0) {
+		if (itemDatasList[index] == 0) {
 			UnityEngine.Debug.LogError (string.Format("itemDatasList中，index : {0} 数目为0，无法减少", index));
 			return;
 		}
@@ -106,10 +104,8 @@ public class PlayerDatas {
 			return false;
 		}
 
-		long num = itemDatasList[index];
-
 		// A count of 1 returns true and a count of 0 returns false.
-		if (num > 0) {
+		if (itemDatasList[index] > 0) {
 			return true;
 		}
 		return false;
@@ -123,8 +119,7 @@ public class PlayerDatas {
 			return 0;
 		}
 
-		long num  = itemDatasList[index];
-		return num;
+		return itemDatasList[index];
 	}
 
 	// ================= 初始化和保存等相关操作 ==========
@@ -144,8 +139,7 @@ public class PlayerDatas {
 			return pd;
 		}
 		str = Utils.Decrypt (str);
-		PlayerDatas pd1 = JsonUtility.FromJson<PlayerDatas>(str);
-		return pd1;
+		return JsonUtility.FromJson<PlayerDatas>(str);
 	}
 
 	public void InitDatas () {

@@ -15,8 +15,7 @@ public class PlayerEaterBullet : PlayerBullet
   {
     if (other.tag == "Enemy")
     {
-      var tmp_damage = 1;
-      other.transform.GetComponent<EnemyScript>().DoDamage(tmp_damage);
+      other.transform.GetComponent<EnemyScript>().DoDamage(1);
 
       var hitClone = Instantiate(wallHit) as GameObject;
       hitClone.transform.position = transform.position;

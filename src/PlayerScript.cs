@@ -114,8 +114,7 @@ public class PlayerScript : MonoBehaviour
       Global.self.lockCamera = false;
       UIManager.self.DestoryUILogic(UILogicGlobalEnum.PnlFight);
 
-      float thevalue = UnityEngine.Random.Range(0.0f, 1.0f);
-      if (thevalue <= Global.self.awardMultipleRatio)
+      if (Random.Range(0.0f, 1.0f) <= Global.self.awardMultipleRatio)
       {
         UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlConfirmDialogNextAwardAd);
       }
@@ -145,17 +144,14 @@ public class PlayerScript : MonoBehaviour
     if (other.tag == "PowerUp" && !transforming)
     {
       var ps = other.GetComponent<PowerUpScript>();
-      bool isRandomWeapon = ps.isRandomWeapon;
 
-      if (isRandomWeapon)
+      if (ps.isRandomWeapon)
       {
-        int weaponIndex = ps.randomWeaponIndex;
-        weapons.ChooseUniqueWeapon(weaponIndex);
+        weapons.ChooseUniqueWeapon(ps.randomWeaponIndex);
       }
       else
       {
-        int bulletIndex = ps.randomBulletIndex;
-        weapons.ChooseUniqueBullet(bulletIndex);
+        weapons.ChooseUniqueBullet(ps.randomBulletIndex);
       }
       other.GetComponent<PowerUpScript>().Remove();
 

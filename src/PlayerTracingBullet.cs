@@ -25,7 +25,6 @@ public class PlayerTracingBullet : PlayerSmartBullet {
 			Vector3 force = targetPos - bulletPos;
 			force.Normalize();
 			
-			Rigidbody2D body = GetComponent<Rigidbody2D> ();
 			body.AddForce(force * push);
 		}
 

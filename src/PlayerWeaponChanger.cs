@@ -157,8 +157,7 @@ public class PlayerWeaponChanger : MonoBehaviour {
 	{
 		string path = InfoWeapon.allWeapons[index].path;
 		Object res = Resources.Load<Object>(path);
-		GameObject gameObejct = Instantiate(res) as GameObject;
-		return gameObejct;
+		return Instantiate(res) as GameObject;
 	}
 
 	public void ChooseUniqueBullet(int bulletIndex)
@@ -171,7 +170,6 @@ public class PlayerWeaponChanger : MonoBehaviour {
 	public Object GetUniqueBulletPrefab(int index)
 	{
 		string path = InfoBullet.allBullets[index].path;
-		Object res = Resources.Load<Object>(path);
-		return res;
+		return Resources.Load<Object>(path);
 	}
 }

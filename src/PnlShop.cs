@@ -28,13 +28,12 @@ public class PnlShop : UILogicBase
             (int)_curBuyAwakeType < 3 &&
             _curUnitPrice > 0)
         {
-            string orderId = orderNumber;
             string item = string.Format("{0}x{1}", _curBuyAwakeType, _curAwakeNum);
             int amount = _curUnitPrice / 100;
             string currencyType = "CNY";
             float virtualCurrencyAmount = 0;
             string channelId = YiJieAgency.self.getChannelId();
-            TalkingDataAgency.self.onChargeRequest(orderId, item, amount, currencyType, virtualCurrencyAmount, channelId);
+            TalkingDataAgency.self.onChargeRequest(orderNumber, item, amount, currencyType, virtualCurrencyAmount, channelId);
         }
         else
         {

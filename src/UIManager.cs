@@ -159,13 +159,9 @@ public class UIManager : MonoBehaviour {
         if(_logicMap.ContainsKey(id)) {
 
 
-            UILogicBase uILogic = _logicMap[id];
-
-            GameObject obj = uILogic.gameObject;
-
             // Destroy takes effect at the end of the frame, but the map entry goes at once, so a
             // Create for this id in the same frame builds a fresh instance.
-            Destroy(obj);
+            Destroy(_logicMap[id].gameObject);
 
 
 
@@ -202,8 +198,7 @@ public class UIManager : MonoBehaviour {
     /// <summary>初始化UIRoot相关的路径和组件</summary> 
     public void InitUiRoot() {
 
-        var obj = GameObject.FindGameObjectWithTag("UIRoot");
-        _uiRootObj = obj;
+        _uiRootObj = GameObject.FindGameObjectWithTag("UIRoot");
         _uiMainCanvasObj = _uiRootObj.transform.Find("Main_Canvas").gameObject;
         _uiTopCanvasObj = _uiRootObj.transform.Find("Top_Canvas").gameObject;
         // Show_Canvas sits one level deeper, under a Show child of the root.

@@ -14,8 +14,7 @@ public class Utils{
 		
 		Transform[] tgTrans = go.GetComponentsInChildren<Transform>();
 		foreach(Transform tgTran in tgTrans) {
-			string aTag = tgTran.tag;
-			if (aTag == tag) {
+			if (tgTran.tag == tag) {
 				findedGos.Add(tgTran.gameObject);
 			}
 		}

@@ -144,10 +144,8 @@ public class YiJieAgency : MonoBehaviour {
                 int levelCount = PlayerPrefs.GetInt("LevelCount");
                 self.setRoleData(getUserId().ToString(), ROLE_NAME, levelCount.ToString(), ZONE_ID, ZONE_NAME);
                 //talkingdata
-                string appId = getChannelId();
-                long accountId = getUserId();
-                TalkingDataAgency.self.OnStart(appId);
-                TalkingDataAgency.self.setAccount(accountId.ToString());
+                TalkingDataAgency.self.OnStart(getChannelId());
+                TalkingDataAgency.self.setAccount(getUserId().ToString());
             }
             else {//login failed
                   //relogin

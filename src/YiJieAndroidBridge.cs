@@ -53,17 +53,13 @@ public class YiJieAndroidBridge : MonoBehaviour {
     public static long getUserId(){
         Init();
 
-		long userId = _yiJieAndroidObj.Call<long>("getUserId");
-
-		return userId;
+		return _yiJieAndroidObj.Call<long>("getUserId");
     }
 
     public static string getChannelId(){
         Init();
 
-		string channelId = _yiJieAndroidObj.Call<string>("getChannelId");
-
-		return channelId;
+		return _yiJieAndroidObj.Call<string>("getChannelId");
     }
 
 }
