@@ -31,7 +31,7 @@ public class EnemyWeapon : MonoBehaviour {
 
 	private Transform player {
 		get {
-			float MinShotRange = 8f;	//最小射击距离 :: 若目标的当前距离比此距离远，则放弃射击
+			float MaxShotRange = 8f;	//最大射击距离 :: 若目标的当前距离比此距离远，则放弃射击
 
 			//若 是我方友军
 			if( isPlayerFriend && _player != null ) {
@@ -49,19 +49,19 @@ public class EnemyWeapon : MonoBehaviour {
 			//若目标为空
 			if( _player == null ) {
 
-				GameObject ConsiderFriendly = null;
+				GameObject Target = null;
 
 				if( isPlayerFriend ) {
-					ConsiderFriendly = Global.self.GetNearestEnemy();
+					Target = Global.self.GetNearestEnemy();
 				} else {
-					ConsiderFriendly = GameObject.FindGameObjectWithTag("Player");
+					Target = GameObject.FindGameObjectWithTag("Player");
 				}
 
-				if( ConsiderFriendly != null ) {
-					_player = ConsiderFriendly.transform;
+				if( Target != null ) {
+					_player = Target.transform;
 
 					float DistanceToPlayer = Vector3.Distance( _player.position, transform.position );
-					if( DistanceToPlayer >= MinShotRange ) {
+					if( DistanceToPlayer >= MaxShotRange ) {
 						_player = null;
 					}
 				} else {
@@ -70,7 +70,7 @@ public class EnemyWeapon : MonoBehaviour {
 
 			} else {
 				float DistanceToPlayer = Vector3.Distance( _player.position, transform.position );
-				if( DistanceToPlayer >= MinShotRange ) {
+				if( DistanceToPlayer >= MaxShotRange ) {
 					_player = null;
 				}
 			}

@@ -444,9 +444,9 @@ public class Global : MonoBehaviour {
         {
             return false;
         }
-        int maxAssleep = 3;
+        int maxTries = 3;
         Transform spawnPoint = null;
-        while (maxAssleep > 0 && spawnPoint == null)
+        while (maxTries > 0 && spawnPoint == null)
         {
             Transform randPointTemp = null;
             if (spawnIndex == -1)
@@ -474,7 +474,7 @@ public class Global : MonoBehaviour {
                 break;
             }
 
-            maxAssleep--;
+            maxTries--;
         }
 
 
@@ -820,8 +820,7 @@ public class Global : MonoBehaviour {
 
     public void GetRandomAward(ref AwardType awardType, ref int awardNum)
     {
-        int AwardKindNum = 3;
-        int kind = Random.Range(0, AwardKindNum);
+        int kind = Random.Range(0, (int)AwardType.count);
         awardType = (AwardType)kind;
 
         LevelData levelData = InfoLevel.allLevels[curLevelCount];

@@ -372,7 +372,7 @@ public class PlayerScript : MonoBehaviour
 
 
 
-  public void AddForce(float acce){
+  public void SetAcceleration(float acce){
       acceleration = acce;
   }
 
@@ -455,8 +455,8 @@ public class PlayerScript : MonoBehaviour
   public void Shooting(Vector3 mousePosition)
   {
     aimPosition = mousePosition;
-    float colddown = GetComponent<PlayerWeapon>().Shoot(mousePosition);
-    addKnockback(colddown);
+    float knockback = GetComponent<PlayerWeapon>().Shoot(mousePosition);
+    addKnockback(knockback);
   }
 
   void addKnockback(float power)

@@ -77,14 +77,14 @@ public class PnlFightLogic : UILogicBase
 
         _oldAcceleration = player.acceleration;
         _isSpeedUp = true;
-        player.AddForce(speed);
+        player.SetAcceleration(speed);
     }
 
     void OnSpeedUp(GameObject go, PointerEventData eventData)
     {
         PlayerScript player = GetPlayer();
         if (player != null && _isSpeedUp)
-            player.AddForce(_oldAcceleration);
+            player.SetAcceleration(_oldAcceleration);
         _isSpeedUp = false;
     }
 

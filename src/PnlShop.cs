@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class PnlShop : UILogicBase
 {
-	public OnClickCallBack onClickBlackBtn;
+	public OnClickCallBack onClickBackBtn;
 
     private bool _isBuying;
 
-    private int _curAwakeNum;
-    private AwardType _curBuyAwakeType = AwardType.none;
+    private int _curAwardNum;
+    private AwardType _curBuyAwardType = AwardType.none;
     private int _curUnitPrice;
 
     private string _curOrderNumber = string.Empty;
@@ -23,12 +23,12 @@ public class PnlShop : UILogicBase
         Debug.Log("----------------YiJiePayOderNoCallBack : " + orderNumber);
         _curOrderNumber = orderNumber;
 
-        if ((_curAwakeNum > 0) &&
-            (int)_curBuyAwakeType >= 0 &&
-            (int)_curBuyAwakeType < 3 &&
+        if ((_curAwardNum > 0) &&
+            (int)_curBuyAwardType >= 0 &&
+            _curBuyAwardType < AwardType.count &&
             _curUnitPrice > 0)
         {
-            string item = string.Format("{0}x{1}", _curBuyAwakeType, _curAwakeNum);
+            string item = string.Format("{0}x{1}", _curBuyAwardType, _curAwardNum);
             int amount = _curUnitPrice / 100;
             string currencyType = "CNY";
             float virtualCurrencyAmount = 0;
@@ -37,7 +37,7 @@ public class PnlShop : UILogicBase
         }
         else
         {
-            Debug.LogError(string.Format("获得订单号出错, {0}x{1}, 价钱 : {2}", _curBuyAwakeType, _curAwakeNum, _curUnitPrice));
+            Debug.LogError(string.Format("获得订单号出错, {0}x{1}, 价钱 : {2}", _curBuyAwardType, _curAwardNum, _curUnitPrice));
         }
     }
 
@@ -47,19 +47,19 @@ public class PnlShop : UILogicBase
         if (isSucceed == true)
         {
             
-            if ((_curAwakeNum > 0) &&
-                (int)_curBuyAwakeType >= 0 &&
-                (int)_curBuyAwakeType < 3)
+            if ((_curAwardNum > 0) &&
+                (int)_curBuyAwardType >= 0 &&
+                _curBuyAwardType < AwardType.count)
             {
-                PlayerDatas.self.AddItem(_curBuyAwakeType, _curAwakeNum);
+                PlayerDatas.self.AddItem(_curBuyAwardType, _curAwardNum);
                 PnlPaySucceedDialogLogic pnl = UIManager.self.CreateUILogicInTop(UILogicGlobalEnum.PnlPaySucceedDialogLogic) as PnlPaySucceedDialogLogic;
-                pnl.ShowAward(_curBuyAwakeType, _curAwakeNum);
+                pnl.ShowAward(_curBuyAwardType, _curAwardNum);
 
                 TalkingDataAgency.self.OnChargeSuccess(_curOrderNumber);
             }
             else
             {
-                Debug.LogError(string.Format("购买商品出错, {0}x{1}", _curBuyAwakeType, _curAwakeNum));
+                Debug.LogError(string.Format("购买商品出错, {0}x{1}", _curBuyAwardType, _curAwardNum));
             }
         }
 
@@ -92,9 +92,9 @@ public class PnlShop : UILogicBase
 	public void OnClickBackBtn()
 	{
 		UIManager.self.DestoryUILogic(UILogicGlobalEnum.PnlShop);
-		if (onClickBlackBtn != null) 
+		if (onClickBackBtn != null) 
 		{
-			onClickBlackBtn();
+			onClickBackBtn();
 		}
 
         Audio.playClick();
@@ -173,8 +173,8 @@ public class PnlShop : UILogicBase
 
             _isBuying = true;
 
-            _curBuyAwakeType = type;
-            _curAwakeNum = num;
+            _curBuyAwardType = type;
+            _curAwardNum = num;
             _curUnitPrice = price;
 
             YiJieAgency.self.pay(price, item, count, payPoint, notifyURL);
